@@ -54,13 +54,13 @@ public static class Scrolling
     // a room x -12..12, y 0..10 with the boss arena on its left (x -25..-13) and the trophy above the ceiling
     public static void Build()
     {
-        Box("Ground", "Ground", -6, -0.5f, 38, 1);
-        Box("Cieling", "Cieling", -6, 10.5f, 38, 1);
+        Box("Ground", "Ground", 0, -0.5f, 120, 1); // wide, as the player goes through walls
+        Box("Cieling", "Cieling", 0, 10.5f, 120, 1);
         Box("Wall", "Wall", 12.5f, 5, 1, 10);
-        Box("Earth", "Earth", 13.5f, 5, 1, 12);
+        Box("Earth", "Earth", 36.5f, 5, 47, 12);
         Box("Wall", "Wall", -12.5f, 6, 1, 8); // between room and arena, open below y 2
         Box("Wall", "Wall", -25.5f, 5, 1, 10);
-        Box("Earth", "Earth", -26.5f, 5, 1, 12);
+        Box("Earth", "Earth", -43, 5, 34, 12);
 
         GameObject laser = Box("Laser", "Laser", 0, 0, 0.2f, 0.1f);
         laser.AddComponent<Laser>();

@@ -41,7 +41,7 @@ namespace UnityEngine.SceneManagement
                 rb.force = new Vector3();
                 rb.transform.position += rb.velocity * dt;
             }
-            List<Collider> colliders = live.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Collider>()).Where(c => c != null).ToList();
+            List<Collider> colliders = live.Select(o => o.GetComponent<Collider>()).Where(c => c != null).ToList();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
