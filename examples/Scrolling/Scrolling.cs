@@ -69,10 +69,10 @@ public static class Scrolling
         gem.AddComponent<Rigidbody>();
         gem.AddComponent<Gem>().speed = 1;
         gem.SetActive(false);
-        GameObject sphere = Sphere("Sphere", "Sphere", gem);
-        GameObject rain = Sphere("Sphere", "Sphere", gem);
+        GameObject sphere = Sphere("Sphere", gem);
+        GameObject rain = Sphere("Sphere", gem);
         rain.GetComponent<Bounce>().enabled = false; // keeps the velocity that Boss_Entrance gives it
-        GameObject boss = Sphere("Boss", "Boss", gem);
+        GameObject boss = Sphere("Boss", gem);
 
         GameObject player = Box("Player", "Player", 9, 1, 0.5f, 1);
         player.AddComponent<Rigidbody>();
@@ -118,9 +118,9 @@ public static class Scrolling
     }
 
     // an inactive sphere (a prefab) of size 1 whose pieces are copies of itself, with a slightly larger child that bounces it
-    static GameObject Sphere(string name, string tag, GameObject gem)
+    static GameObject Sphere(string tag, GameObject gem)
     {
-        GameObject o = Box(name, tag, 0, 0, 1, 1);
+        GameObject o = Box(tag, tag, 0, 0, 1, 1);
         o.AddComponent<Rigidbody>();
         Bounce bounce = o.AddComponent<Bounce>();
         bounce.sphere_prefab = o;
