@@ -208,8 +208,16 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public bool isPlaying;
+        double begun;
 
-        public void Play() => isPlaying = true;
+        // seconds into the clip; Play starts it again from 0
+        public float time => isPlaying ? (float)(Time.realtime - begun) : 0;
+
+        public void Play()
+        {
+            isPlaying = true;
+            begun = Time.realtime;
+        }
 
         public void Stop() => isPlaying = false;
     }

@@ -40,6 +40,7 @@ public class Jobs
         Assert.Equal(1 + 4 * 0.5, player.transform.position.y, 0.01);
         Assert.True(player.transform.Find("Fire").gameObject.activeInHierarchy);
         Assert.True(playing("jetpack_sound"));
+        Assert.Equal(29 / 60f, GameObject.Find("jetpack_sound").GetComponent<AudioSource>().time, 0.01);
 
         Input.axes["Vertical"] = 0;
         Scrolling.Run(1);

@@ -33,7 +33,8 @@ public class Player_Movement : MonoBehaviour
         //if rocket -> go upwards
         if (vertical > 0){
             transform.Find("Fire").gameObject.SetActive(true);
-            GameObject.Find("jetpack_sound").GetComponent<AudioSource>().Play();
+            AudioSource jetpack_sound = GameObject.Find("jetpack_sound").GetComponent<AudioSource>();
+            if(!jetpack_sound.isPlaying) jetpack_sound.Play();
 
             if(!OnCieling){
               rb.velocity = new Vector3(horizontal, (vertical * upward), 0);
