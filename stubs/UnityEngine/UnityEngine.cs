@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
-using N = System.Numerics;
+using Numerics = System.Numerics;
 
 namespace UnityEngine
 {
@@ -70,7 +70,7 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(name) { tag = tag, active = active };
             copy.transform.parent = parent;
-            copy.transform.local = transform.local;
+            copy.transform.localPosition = transform.localPosition;
             copy.transform.localScale = transform.localScale;
             copy.transform.rotation = transform.rotation;
             foreach (Component component in components.Where(c => c != transform))
@@ -145,8 +145,8 @@ namespace UnityEngine
     {
         Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
-        internal Vector3 local;
-        internal N.Quaternion rotation = N.Quaternion.Identity;
+        internal Vector3 localPosition;
+        internal Numerics.Quaternion rotation = Numerics.Quaternion.Identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
         public Transform parent
@@ -158,8 +158,8 @@ namespace UnityEngine
         // world position: the parent's plus the local one
         public Vector3 position
         {
-            get => parent == null ? local : parent.position + local;
-            set => local = parent == null ? value : value - parent.position;
+            get => parent == null ? localPosition : parent.position + localPosition;
+            set => localPosition = parent == null ? value : value - parent.position;
         }
 
         // world scale: the parents' scales multiplied in
@@ -181,14 +181,14 @@ namespace UnityEngine
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
-            N.Quaternion turn = N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(new N.Vector3(axis.x, axis.y, axis.z)), angle * System.MathF.PI / 180f);
+            Numerics.Quaternion turn = Numerics.Quaternion.CreateFromAxisAngle(Numerics.Vector3.Normalize(new Numerics.Vector3(axis.x, axis.y, axis.z)), angle * System.MathF.PI / 180f);
             rotation = turn * rotation;
             position = point + Turn(turn, position - point);
         }
 
-        static Vector3 Turn(N.Quaternion q, Vector3 v)
+        static Vector3 Turn(Numerics.Quaternion q, Vector3 v)
         {
-            N.Vector3 t = N.Vector3.Transform(new N.Vector3(v.x, v.y, v.z), q);
+            Numerics.Vector3 t = Numerics.Vector3.Transform(new Numerics.Vector3(v.x, v.y, v.z), q);
             return new Vector3(t.X, t.Y, t.Z);
         }
     }
@@ -248,9 +248,9 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        internal N.Quaternion q;
+        internal Numerics.Quaternion q;
 
-        public static Quaternion identity => new Quaternion { q = N.Quaternion.Identity };
+        public static Quaternion identity => new Quaternion { q = Numerics.Quaternion.Identity };
     }
 
     public static class Input
