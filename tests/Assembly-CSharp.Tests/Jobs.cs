@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The jobs of ../shared/JOBS.md, each through the scene "Scrolling" that examples/Scrolling builds.
+// The jobs of the game, each through the scene "Scrolling" that examples/Scrolling builds.
 // The engine stand-in is static, so the tests of this one class run one at a time, each on a fresh scene.
 public class Jobs
 {
