@@ -18,7 +18,7 @@ public class Top_Collider : MonoBehaviour
             Vector3 new_direction = Vector3.Reflect(speed, normal);
 
             //change direction of sphere
-            gameObject.GetComponentInParent<Rigidbody>().velocity = new_direction;
+            (gameObject.GetComponentInParent<Rigidbody>()).velocity = new_direction;
         }
         else if(obj.tag == "Ground" || obj.tag == "Cieling"){
             //get current velocity of sphere and its parent
@@ -31,7 +31,7 @@ public class Top_Collider : MonoBehaviour
             Vector3 new_direction = Vector3.Reflect(speed, normal);
 
             //change direction of sphere
-            gameObject.GetComponentInParent<Rigidbody>().velocity = new_direction;
+            (gameObject.GetComponentInParent<Rigidbody>()).velocity = new_direction;
         }
     }
 }
